@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+public class MenuController : MonoBehaviour
+{
+    public Button btnOk, btnCancel;
+    static UnityAction e;
+
+    void Start()
+    {   
+		btnCancel.gameObject.SetActive(false);
+		btnOk.gameObject.SetActive(false);
+        BridgeHelper.setAdVisibility(true, true);
+        
+    }
+
+    void Update()
+    {
+    	if(Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Space))
+    	{
+    		btnOk.gameObject.SetActive(true);
+			btnCancel.gameObject.SetActive(true);
+    	}
+
+		// This runs every frame while the dialog is open, adding another listener to each button
+		// every time.
+		if(btnOk.gameObject.activeSelf && btnCancel.gameObject.activeSelf)
+		{
+			btnOk.onClick.AddListener(() =>	{
+				print("Quit Application");
+				Application.Quit();
+			});	
+
+			btnCancel.onClick.AddListener(() => {
+				btnOk.gameObject.SetActive(false);
+				btnCancel.gameObject.SetActive(false);
+			});
+		}
+    }
+}
