@@ -4,7 +4,7 @@ public class CarBehaviour : MonoBehaviour
 {	public bool isMoveLeft;
 	public bool isMoveRight;
 	/// <summary>
-	/// 1 drifts toward negative x and -1 toward positive x, because the step is x + dir_ * 0.02.
+	/// 1 drifts toward negative x and -1 toward positive x, because the step is x - dir_ * 0.02.
 	/// </summary>
 	public int dir_;		// direction < 0 ? right : left
 	public int score;
@@ -31,7 +31,7 @@ public class CarBehaviour : MonoBehaviour
 			if(dir_ == 0)
 				gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -0.2f), 2f*Time.deltaTime);
 			else if(dir_ != 0)
-				gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, new Vector3(gameObject.transform.position.x + dir_ * 0.02f, gameObject.transform.position.y, -0.2f), 2f*Time.deltaTime);
+				gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, new Vector3(gameObject.transform.position.x - dir_ * 0.02f, gameObject.transform.position.y, -0.2f), 2f*Time.deltaTime);
 			// The flag resets each frame and y <= 0 sets it again, so drifting keeps going below y
 			// 0.
 			isMoving = false;

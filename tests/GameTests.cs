@@ -97,6 +97,20 @@ public class GameTests
 	}
 
 	[Fact]
+	public void LeftTrafficDriftsLeftAndRightTrafficRightOnceBelowTheMiddleWithinTheRoad()
+	{
+		playAlone();
+		GameObject left = (GameObject)GameObject.Instantiate(find("TrafficLeft"), new Vector3(-1.1f, 0.5f, -0.1f), Quaternion.identity);
+		GameObject right = (GameObject)GameObject.Instantiate(find("TrafficRight"), new Vector3(0.5f, 0.5f, -0.1f), Quaternion.identity);
+		run("wait 0.05");
+		Assert.Equal(-1.1f, left.transform.position.x);
+		Assert.Equal(0.5f, right.transform.position.x);
+		run("wait 0.3");
+		Assert.Equal(-1.18f, left.transform.position.x);
+		Assert.True(right.transform.position.x > 0.6f);
+	}
+
+	[Fact]
 	public void HitsTiltTheCarAndTakeStarsAndTheThirdEndsTheGame()
 	{
 		run("tap Play");
