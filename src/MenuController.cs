@@ -12,7 +12,15 @@ public class MenuController : MonoBehaviour
 		btnCancel.gameObject.SetActive(false);
 		btnOk.gameObject.SetActive(false);
         BridgeHelper.setAdVisibility(true, true);
-        
+		btnOk.onClick.AddListener(() =>	{
+			print("Quit Application");
+			Application.Quit();
+		});	
+
+		btnCancel.onClick.AddListener(() => {
+			btnOk.gameObject.SetActive(false);
+			btnCancel.gameObject.SetActive(false);
+		});
     }
 
     void Update()
@@ -22,20 +30,5 @@ public class MenuController : MonoBehaviour
     		btnOk.gameObject.SetActive(true);
 			btnCancel.gameObject.SetActive(true);
     	}
-
-		// This runs every frame while the dialog is open, adding another listener to each button
-		// every time.
-		if(btnOk.gameObject.activeSelf && btnCancel.gameObject.activeSelf)
-		{
-			btnOk.onClick.AddListener(() =>	{
-				print("Quit Application");
-				Application.Quit();
-			});	
-
-			btnCancel.onClick.AddListener(() => {
-				btnOk.gameObject.SetActive(false);
-				btnCancel.gameObject.SetActive(false);
-			});
-		}
     }
 }

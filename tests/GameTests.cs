@@ -50,8 +50,9 @@ public class GameTests
 			run("tap Cancel");
 			Assert.False(find("Ok").activeSelf || find("Cancel").activeSelf);
 		}
-		run("tap Quit", "tap Ok");
+		run("tap Quit", "wait 1", "tap Ok");
 		Assert.True(Player.quit);
+		Assert.Equal(1, count("Quit Application"));
 	}
 
 	[Fact]
