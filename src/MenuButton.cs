@@ -6,7 +6,7 @@ public class MenuButton : MonoBehaviour {
 	public Sprite sprSoundOn, sprSoundOff;
 	public GameObject gSound;
 	public Button btnOk, btnCancel;
-	private bool isSoundOn;
+	private bool isSoundOn = true;
 
 	// Use this for initialization
 	void Start () {
@@ -33,7 +33,6 @@ public class MenuButton : MonoBehaviour {
                 BridgeHelper.rate();
                 break;
 			case 3:
-				// isSoundOn starts false, so the first tap sets it true.
 				isSoundOn = !isSoundOn;
 				if(!isSoundOn)
 					gSound.GetComponent<SpriteRenderer>().sprite = sprSoundOff;

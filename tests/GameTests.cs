@@ -65,10 +65,13 @@ public class GameTests
 	[Fact]
 	public void SoundSwitchesItsSpriteAndTheGameVolume()
 	{
-		run("tap Sound", "tap Sound");
-		Assert.Equal("SoundOff", find("Sound").GetComponent<SpriteRenderer>().sprite.name);
-		Assert.Equal("false", PlayerPrefs.GetString("Sound"));
-		run("tap Play");
+		SpriteRenderer sound = find("Sound").GetComponent<SpriteRenderer>();
+		run("tap Sound");
+		Assert.Equal("SoundOff", sound.sprite.name);
+		run("tap Sound");
+		Assert.Equal("SoundOn", sound.sprite.name);
+		Assert.Equal("true", PlayerPrefs.GetString("Sound"));
+		run("tap Sound", "tap Play");
 		Assert.Equal(0f, find("Car").GetComponent<AudioSource>().volume);
 	}
 
