@@ -56,9 +56,9 @@ public class GameController : MonoBehaviour {
 		txtScore.text = "Score: " + totalScore;
 
 		// Exact float compare works because MoveTowards lands on the target exactly. Starting at
-		// 0.15 and stepping 0.05, the stage goes up twice, then stops once 0.05 - 0.05 is no
-		// longer > 0.
-		if(gMiniCar.transform.position.y == 2.93f && miniCarSpeed - 0.05f > 0) {
+		// 0.15 and stepping 0.05, the stage goes up twice, then stops; the margin of 0.01 covers
+		// float rounding, as 0.15f - 0.05f - 0.05f is 0.05000001f.
+		if(gMiniCar.transform.position.y == 2.93f && miniCarSpeed - 0.05f > 0.01f) {
 			isAddStage = true;
 			gMiniCar.transform.position = new Vector3(-2.23f, -2.31f, -0.2f);
 			miniCarSpeed -= 0.05f;

@@ -135,7 +135,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TheMiniCarReachingTheTopRaisesTheStageForAWhileWithAnInterstitial()
+	public void TheMiniCarReachingTheTopRaisesTheStageForAWhileWithAnInterstitialTwice()
 	{
 		playAlone();
 		Text stage = find("Stage").GetComponent<Text>();
@@ -145,6 +145,9 @@ public class GameTests
 		Assert.Equal("setAdVisible(False, True)", AndroidJavaObject.calls.Last());
 		run("wait 1");
 		Assert.False(stage.enabled);
+		run("wait 160");
+		Assert.Equal("Stage 3", stage.text);
+		Assert.Equal(2.93f, at("MiniCar").y);
 	}
 
 	[Fact]
