@@ -246,7 +246,7 @@ namespace UnityEngine
 		}
 
 		// A coroutine runs to its first yield at once, then resumes once its wait has passed in scaled time.
-		public static void StartCoroutine(MonoBehaviour owner, IEnumerator steps)
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator steps)
 		{
 			Routine r = new Routine { owner = owner, steps = steps };
 			if (step(r)) routines.Add(r);
