@@ -221,13 +221,14 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.deltaTime = Time.timeScale / 60;
-			List<MonoBehaviour> live = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			List<GameObject> active = objects.Where(g => g.activeInHierarchy).ToList();
+			List<MonoBehaviour> live = active.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 			foreach (MonoBehaviour b in live.Where(b => !b.started))
 			{
 				b.started = true;
 				Send(b, "Start");
 			}
-			touch();
+			touch(active);
 			foreach (MonoBehaviour b in live.Where(b => b.gameObject.activeInHierarchy)) Send(b, "Update");
 			foreach (Routine r in routines.ToList())
 				if (!objects.Contains(r.owner.gameObject) || (r.wait -= Time.deltaTime) <= 0 && !step(r)) routines.Remove(r);
@@ -261,9 +262,9 @@ namespace UnityEngine
 		}
 
 		// Sends OnTriggerEnter2D to both objects when two colliders begin to overlap.
-		static void touch()
+		static void touch(List<GameObject> active)
 		{
-			List<Collider2D> colliders = objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+			List<Collider2D> colliders = active.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
