@@ -10,8 +10,12 @@ public class MenuButton : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Every menu load saves sound as "true", which MainCar reads in its Start.
-        setSoundnMusic("Sound", "true");
+        // Each menu load keeps the player's saved choice, and saves "true" when there is none
+        // yet, which MainCar reads in its Start.
+        isSoundOn = PlayerPrefs.GetString("Sound") != "false";
+        if(typeButton == 3 && !isSoundOn)
+            gSound.GetComponent<SpriteRenderer>().sprite = sprSoundOff;
+        setSoundnMusic("Sound", ("" + isSoundOn).ToLower());
 	}
 	
 	// Update is called once per frame

@@ -14,6 +14,7 @@ public class GameTests
 		System.Console.SetOut(output);
 		AndroidJavaObject.calls.Clear();
 		Player.quit = false;
+		PlayerPrefs.SetString("Sound", "true");
 		Program.start();
 	}
 
@@ -72,6 +73,10 @@ public class GameTests
 		Assert.Equal("SoundOn", sound.sprite.name);
 		Assert.Equal("true", PlayerPrefs.GetString("Sound"));
 		run("tap Sound", "tap Play");
+		Assert.Equal(0f, find("Car").GetComponent<AudioSource>().volume);
+		run("key escape");
+		Assert.Equal("SoundOff", find("Sound").GetComponent<SpriteRenderer>().sprite.name);
+		run("tap Play");
 		Assert.Equal(0f, find("Car").GetComponent<AudioSource>().volume);
 	}
 
