@@ -6,7 +6,7 @@ public class MenuButton : MonoBehaviour {
 	public Sprite sprSoundOn, sprSoundOff;
 	public GameObject gSound;
 	public Button btnOk, btnCancel;
-	private bool isSoundOn = true;
+	private bool isSoundOn;
 
 	// Use this for initialization
 	void Start () {
