@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class BackgroundScroller : MonoBehaviour
 {
 	public float speed;							// Speed we want the background to scroll
-	public int background_count;				// Deure number on instantiated backgrounds
+	public int background_count;				// Desired number of instantiated backgrounds
 	public float background_height;				// The height of the background, to appropriately know when to reset the background position
 	public List<Sprite> lstBackground;
 	public GameObject gBG;
