@@ -25,10 +25,10 @@ public class BackgroundScroller : MonoBehaviour
 			lstBG.Add(tmpBG);
 		}
 
-		int random_ = Random.Range(0, lstBackground.Count);
+		int bgIndex = Random.Range(0, lstBackground.Count);
 		for(int i = 0; i < lstBG.Count; i++)
 		{
-			lstBG[i].GetComponent<SpriteRenderer>().sprite = lstBackground[random_];
+			lstBG[i].GetComponent<SpriteRenderer>().sprite = lstBackground[bgIndex];
 		}
 		lstBG[0].transform.position = new Vector3(0, 0, 0);
 		// Copies sit 8 units apart, so background_height should be 8 for the stack to have no
