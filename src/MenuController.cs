@@ -1,11 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 public class MenuController : MonoBehaviour
 {
     public Button btnOk, btnCancel;
-    static UnityAction e;
 
     void Start()
     {   
