@@ -14,7 +14,7 @@ public class GameTests
 		System.Console.SetOut(output);
 		AndroidJavaObject.calls.Clear();
 		Player.quit = false;
-		PlayerPrefs.SetString("Sound", "true");
+		PlayerPrefs.SetString("Sound", "");
 		Program.start();
 	}
 
